@@ -1,0 +1,25 @@
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+
+namespace FinalGamePD1Version1;
+
+internal class Obstacle1Piece : GameObject
+{
+    public Obstacle1Piece(Vector2 velocity, SpriteSheet spriteSheet) : base(velocity, spriteSheet)
+    {
+    }
+
+    public override void Update()
+    {
+        // Moves only while unfrozen, but the off-screen check runs either way.
+        if (!GameSettings.IsGameFrozen)
+        {
+            TopLeftPosition += Velocity;
+        }
+
+        if (TopLeftPosition.Y > GameSettings.WindowSize.Y)
+        {
+            IsActive = false;
+        }
+    }
+}

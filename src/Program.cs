@@ -1,0 +1,2 @@
+using var game = new FinalGamePD1Version1.Game1();
+game.Run();
