@@ -17,7 +17,7 @@ internal class Obstacle2Piece : GameObject
             TopLeftPosition += Velocity;
         }
 
-        if (TopLeftPosition.X > GameSettings.WindowSize.Y)
+        if (TopLeftPosition.X > GameSettings.WindowSize.X)
         {
             IsActive = false;
         }

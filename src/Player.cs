@@ -42,8 +42,8 @@ internal class Player : GameObject
                 _currentDespawnTimer++;
             }
 
-            // No new items once either the player or the witch has health 0.
-            if (_currentSpawnTimer >= _spawnTimer && Health != 0 && witch.Health != 0)
+            // No new items once either the player or the witch is down to health 0 or below.
+            if (_currentSpawnTimer >= _spawnTimer && Health > 0 && witch.Health > 0)
             {
                 SpawnItem();
                 _currentSpawnTimer = 0;

@@ -12,6 +12,6 @@ internal class TextureScreen : Screen
         base.Draw(spriteBatch);
 
         // Draws the start screen texture from the window origin.
-        spriteBatch.Draw(GameSettings.StartScreenTexture, new Rectangle(0, 0, (int)GameSettings.WindowSize.X, (int)GameSettings.WindowSize.X), Color.White);
+        spriteBatch.Draw(GameSettings.StartScreenTexture, new Rectangle(0, 0, (int)GameSettings.WindowSize.X, (int)GameSettings.WindowSize.Y), Color.White);
     }
 }

@@ -70,7 +70,7 @@ namespace FinalGamePD1Version1
             // Width scales with Health, e.g. Health 3 gives a bar three cells wide; the bar
             // shrinks by one cell per point lost.
             SpriteSheet witchHealthBarSS = new SpriteSheet(GameSettings.WitchHealthBarTexture, new Vector2((GameSettings.GridPadding) + GameSettings.CellWidth / 2, 15),
-            new Vector2(GameSettings.CellWidth * Health, GameSettings.CellHeight / 3), 1, 1, 0, 0);
+            new Vector2(GameSettings.CellWidth * Math.Max(Health, 0), GameSettings.CellHeight / 3), 1, 1, 0, 0);
             WitchHealthBar witchHealthBar = new WitchHealthBar(witchHealthBarSS);
 
             witchHealthBar.Draw(spriteBatch);
@@ -96,7 +96,7 @@ namespace FinalGamePD1Version1
         {
             // Fires only on the exact frame the counter equals _delay, e.g. 200 frames after the
             // last attack.
-            if (_currentDelay == _delay && Health != 0 && player.Health != 0 && !GameSettings.IsGameFrozen)
+            if (_currentDelay == _delay && Health > 0 && player.Health > 0 && !GameSettings.IsGameFrozen)
             {
                 int number = DecideAttack();
                 switch (number)
