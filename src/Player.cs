@@ -23,7 +23,7 @@ internal class Player : GameObject
     public List<HealthItem> _healthItems = new();
     private bool _deathHasBeenPlayed = false;
 
-    public Player(Vector2 velocity, SpriteSheet player, int health) : base(velocity, player)
+    public Player(Vector2 velocity, SpriteSheet spriteSheet, int health) : base(velocity, spriteSheet)
     {
         Velocity = velocity;
         Health = health;
@@ -68,7 +68,7 @@ internal class Player : GameObject
             }
 
             CheckCollisionWithDamageItem(witch);
-            CheckCollisdionWithHealthItem();
+            CheckCollisionWithHealthItem();
             CheckIfPlayerIsDead(player);
             DecreaseScore(witch);
             PlaceBomb();
@@ -82,8 +82,8 @@ internal class Player : GameObject
     {
         if (UserInput.WasKeyPressed(Keys.B))
         {
-            SpriteSheet bombTexture = new(GameSettings.BombTexture, new Vector2(TopLeftPosition.X, TopLeftPosition.Y), new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 1, 0, 0);
-            var bomb = new Bomb(bombTexture);
+            SpriteSheet spriteSheet = new(GameSettings.BombTexture, new Vector2(TopLeftPosition.X, TopLeftPosition.Y), new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 1, 0, 0);
+            var bomb = new Bomb(spriteSheet);
             GameSettings.Bombs.Add(bomb);
         }
 
@@ -206,14 +206,14 @@ internal class Player : GameObject
         if (itemToSpawn == 0 || itemToSpawn == 1)
         {
             // Random cell 0..10 on each axis, offset by GridPadding to line up with the grid.
-            SpriteSheet _damageItemTexture = new SpriteSheet(GameSettings.DamageItemTexture, new Vector2(_random.Next(0, 11) * GameSettings.CellWidth + GameSettings.GridPadding, _random.Next(0, 11) * GameSettings.CellHeight + GameSettings.GridPadding), new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 1, 0, 0);
-            var damageItem = new DamageItem(_damageItemTexture);
+            SpriteSheet spriteSheet = new SpriteSheet(GameSettings.DamageItemTexture, new Vector2(_random.Next(0, 11) * GameSettings.CellWidth + GameSettings.GridPadding, _random.Next(0, 11) * GameSettings.CellHeight + GameSettings.GridPadding), new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 1, 0, 0);
+            var damageItem = new DamageItem(spriteSheet);
             _damageItems.Add(damageItem);
         }
         else
         {
-            SpriteSheet _healthItemTexture = new SpriteSheet(GameSettings.HealthItemTexture, new Vector2(_random.Next(0, 11) * GameSettings.CellWidth + GameSettings.GridPadding, _random.Next(0, 11) * GameSettings.CellHeight + GameSettings.GridPadding), new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 1, 0, 0);
-            var healthItem = new HealthItem(_healthItemTexture);
+            SpriteSheet spriteSheet = new SpriteSheet(GameSettings.HealthItemTexture, new Vector2(_random.Next(0, 11) * GameSettings.CellWidth + GameSettings.GridPadding, _random.Next(0, 11) * GameSettings.CellHeight + GameSettings.GridPadding), new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 1, 0, 0);
+            var healthItem = new HealthItem(spriteSheet);
             _healthItems.Add(healthItem);
         }
     }
@@ -267,7 +267,7 @@ internal class Player : GameObject
         }
     }
 
-    private void CheckCollisdionWithHealthItem()
+    private void CheckCollisionWithHealthItem()
     {
         for (int i = 0; i < _healthItems.Count; i++)
         {

@@ -28,8 +28,8 @@ namespace FinalGamePD1Version1
         public int _currentDelay = 0;
         private bool _winHasBeenPlayed = false;
 
-        public Witch(Vector2 position, SpriteSheet spriteSheet, int health)
-        : base(position, spriteSheet)
+        public Witch(Vector2 velocity, SpriteSheet spriteSheet, int health)
+        : base(velocity, spriteSheet)
         {
             Health = health;
         }
@@ -119,8 +119,8 @@ namespace FinalGamePD1Version1
                         // Picks one of 11 columns, 0 through 10, each offset by the grid padding.
                         int randomNumberForPosition = _random.Next(0, 11);
                         SpriteSheet ss = new SpriteSheetAnimation(GameSettings.Obstacle3Texture, new Vector2(randomNumberForPosition * GameSettings.CellWidth + GameSettings.GridPadding, 0), new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 2, 0, 0, 30, 0, 1);
-                        Obstacle3 falingObstacle = new Obstacle3(Vector2.Zero, ss);
-                        _obstacle3s.Add(falingObstacle);
+                        Obstacle3 obstacle3 = new Obstacle3(Vector2.Zero, ss);
+                        _obstacle3s.Add(obstacle3);
                         _currentDelay = 0;
                         return;
 
@@ -189,8 +189,8 @@ namespace FinalGamePD1Version1
         /// </summary>
         private Vector2 GetObstacle5TopLeftPosition()
         {
-            int switchCase = _random.Next(0, 4);
-            switch (switchCase)
+            int edge = _random.Next(0, 4);
+            switch (edge)
             {
                 case 0:
                     return new Vector2(_random.Next(0, (int)GameSettings.WindowSize.X), 0);
