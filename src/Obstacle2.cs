@@ -42,9 +42,7 @@ internal class Obstacle2
         int pieceCount = 4;
         int currentPieceCount = 0;
         // Next's upper bound is exclusive, so the starting row is 0 to 10.
-        int x = _random.Next(0, 11);
-
-        var startingLocation = x;
+        int startingLocation = _random.Next(0, 11);
 
         GenerateObstacle2(startingLocation, pieceCount, spriteBatch, currentPieceCount);
 

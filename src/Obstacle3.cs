@@ -71,8 +71,6 @@ internal class Obstacle3 : GameObject
         if (length != 0)
             distance.Normalize();
 
-        Vector2 ObstacleVelocity = distance * GameSettings.Obstacle3Speed;
-
-        Velocity = ObstacleVelocity * GameSettings.Difficulty;
+        Velocity = distance * GameSettings.Obstacle3Speed * GameSettings.Difficulty;
     }
 }

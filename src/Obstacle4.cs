@@ -91,11 +91,8 @@ internal class Obstacle4
         // Next(4, 8) gives 4 to 7 pieces.
         int pieceCount = _random.Next(4, 8);
         int currentPieceCount = 0;
-        int x = _random.Next(0, 11);
-        int y = _random.Next(0, 11);
-
-        var startingLocationX = x;
-        var startingLocationY = y;
+        int startingLocationX = _random.Next(0, 11);
+        int startingLocationY = _random.Next(0, 11);
 
         GenerateObstacle4(startingLocationX, startingLocationY, pieceCount, spriteBatch, currentPieceCount);
 

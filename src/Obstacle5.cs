@@ -62,9 +62,7 @@ internal class Obstacle5 : GameObject
         if (length != 0)
             distance.Normalize();
 
-        Vector2 ObstacleVelocity = distance * GameSettings.Obstacle5Speed;
-
-        Velocity = ObstacleVelocity * GameSettings.Difficulty;
+        Velocity = distance * GameSettings.Obstacle5Speed * GameSettings.Difficulty;
     }
 
     public void SetRotation(Player player)

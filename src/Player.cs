@@ -82,7 +82,7 @@ internal class Player : GameObject
     {
         if (UserInput.WasKeyPressed(Keys.B))
         {
-            SpriteSheet spriteSheet = new(GameSettings.BombTexture, new Vector2(TopLeftPosition.X, TopLeftPosition.Y), new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 1, 0, 0);
+            SpriteSheet spriteSheet = new(GameSettings.BombTexture, TopLeftPosition, new Vector2(GameSettings.CellWidth, GameSettings.CellHeight), 1, 1, 0, 0);
             var bomb = new Bomb(spriteSheet);
             GameSettings.Bombs.Add(bomb);
         }

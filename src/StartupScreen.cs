@@ -1,4 +1,3 @@
-using FinalGamePD1Version1;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
